@@ -127,7 +127,7 @@ namespace Audioslave {
             this.audioDevice = enu.GetDefaultAudioEndpoint(CoreAudioApi.EDataFlow.eRender, CoreAudioApi.ERole.eMultimedia);
             this.audioDevice.AudioEndpointVolume.OnVolumeNotification += new CoreAudioApi.AudioEndpointVolumeNotificationDelegate(this.AudioEndpointVolume_OnVolumeNotification);
             this.tmr_mutedelay.Tick += new EventHandler(this.tmr_mutedelay_Tick);
-            this.tmr_mutedelay.Interval = 5000;
+            this.tmr_mutedelay.Interval = Properties.Settings.Default.delayMute * 1000;
             this.tmr_mutedelay.Enabled = false;
             this.tmr_automute.Tick += new EventHandler(this.tmr_automute_Tick);
             this.tmr_automute.Interval = 2000;
@@ -212,6 +212,7 @@ namespace Audioslave {
                     break;
             }
             this.trayicon.Icon = System.Drawing.Icon.FromHandle(icon.GetHicon());
+            this.lasticontype = icontype;
         }
 
         private void miConfig_Click(object sender, EventArgs e) {
@@ -273,7 +274,7 @@ namespace Audioslave {
             } else {
                 if (this.lastmute != data.Muted) {
                     if (data.Muted) {
-                        this.tmr_mutedelay.Enabled = true;
+                        this.tmr_mutedelay.Enabled = Properties.Settings.Default.reactOnmute;
                         this.tmr_automute.Enabled = false;
                     } else {
                         this.tmr_mutedelay.Enabled = false;
@@ -281,7 +282,7 @@ namespace Audioslave {
                             this.automute_timeout = Properties.Settings.Default.delayAutoMute;
                             this.tmr_automute.Enabled = true;
                         }
-                        this.SetServo(true);
+                        if (Properties.Settings.Default.reactOnmute) this.SetServo(true);
                     }
                 }
                 this.lastmute = data.Muted;

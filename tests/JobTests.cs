@@ -26,7 +26,7 @@ namespace Audioslave.Tests {
                 this.Field<System.Windows.Forms.Timer>("tmr_mutedelay").Enabled = false;
                 this.Field<System.Windows.Forms.Timer>("tmr_automute").Enabled = false;
                 this.audio.AudioEndpointVolume.OnVolumeNotification -= (CoreAudioApi.AudioEndpointVolumeNotificationDelegate)Delegate.CreateDelegate(typeof(CoreAudioApi.AudioEndpointVolumeNotificationDelegate), this.form, "AudioEndpointVolume_OnVolumeNotification");
-                this.Field<System.Windows.Forms.NotifyIcon>("trayicon").Dispose();
+                this.Tray.Dispose();
                 this.form.Dispose();
             }
             this.audio.AudioEndpointVolume.Mute = false;
@@ -39,8 +39,12 @@ namespace Audioslave.Tests {
             return (T)typeof(dummy).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this.form);
         }
 
+        private System.Windows.Forms.NotifyIcon Tray {
+            get { return this.Field<System.Windows.Forms.NotifyIcon>("trayicon"); }
+        }
+
         private System.Windows.Forms.Menu.MenuItemCollection Menu {
-            get { return this.Field<System.Windows.Forms.NotifyIcon>("trayicon").ContextMenu.MenuItems; }
+            get { return this.Tray.ContextMenu.MenuItems; }
         }
 
         private void Click(string text) {
@@ -48,7 +52,7 @@ namespace Audioslave.Tests {
         }
 
         private string TrayText {
-            get { return this.Field<System.Windows.Forms.NotifyIcon>("trayicon").Text; }
+            get { return this.Tray.Text; }
         }
 
         private string[] Reports {
@@ -74,7 +78,7 @@ namespace Audioslave.Tests {
                 this.Menu.Cast<System.Windows.Forms.MenuItem>().Select(mi => mi.Text));
             Assert.True(this.Menu[2].Checked);
             Assert.False(this.Menu[3].Checked);
-            Assert.True(this.Field<System.Windows.Forms.NotifyIcon>("trayicon").Visible);
+            Assert.True(this.Tray.Visible);
         }
 
         [Fact]
@@ -110,9 +114,9 @@ namespace Audioslave.Tests {
             this.Click("Auf Stille reagieren");
             this.audio.AudioMeterInformation.MasterPeakValue = 0.5f;
             Assert.True(WaitFor(() => this.TrayText == "Warte auf Stille...", 3000));
-            System.Drawing.Icon waiting = this.Field<System.Windows.Forms.NotifyIcon>("trayicon").Icon;
+            System.Drawing.Icon waiting = this.Tray.Icon;
             WaitFor(() => false, 2100);
-            Assert.Same(waiting, this.Field<System.Windows.Forms.NotifyIcon>("trayicon").Icon);
+            Assert.Same(waiting, this.Tray.Icon);
             Assert.False(this.audio.AudioEndpointVolume.Mute);
             this.audio.AudioMeterInformation.MasterPeakValue = 0.1f;
             Assert.True(WaitFor(() => this.audio.AudioEndpointVolume.Mute, 5000));

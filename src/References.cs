@@ -107,6 +107,9 @@ namespace Audioslave {
 
         private System.ComponentModel.IContainer components = null;
 
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         private enum TrayIconType {
             None,
             Speaker,
@@ -211,7 +214,9 @@ namespace Audioslave {
                     this.trayicon.Text = "";
                     break;
             }
+            System.Drawing.Icon oldicon = this.trayicon.Icon;
             this.trayicon.Icon = System.Drawing.Icon.FromHandle(icon.GetHicon());
+            if (oldicon != null) DestroyIcon(oldicon.Handle);
             this.lasticontype = icontype;
         }
 
@@ -410,7 +415,7 @@ namespace Audioslave {
         }
 
         public void Close() {
-            HIDImports.CloseHandle(this.mHandle.DangerousGetHandle());
+            this.mHandle.Close();
         }
     }
 

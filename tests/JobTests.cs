@@ -141,6 +141,13 @@ namespace Audioslave.Tests {
             this.Click("Anlage ausschalten");
             Assert.Equal(new[] { "0 50 10" }, this.Reports);
             Assert.Equal("Verstärker abgeschaltet", this.TrayText);
+
+            // Unplugged: the failing servo's handle is closed through its SafeFileHandle.
+            USBservo unplugged = this.Field<USBservo>("servo");
+            File.Delete(this.device);
+            this.Click("Anlage einschalten");
+            Assert.Equal("Hardware nicht gefunden!", this.TrayText);
+            Assert.True(((Microsoft.Win32.SafeHandles.SafeFileHandle)typeof(USBservo).GetField("mHandle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(unplugged)).IsClosed);
         }
 
         [Fact]

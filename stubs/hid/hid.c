@@ -1,9 +1,12 @@
-/* Stand-in for Windows' hid.dll, setupapi.dll and kernel32's CreateFile/CloseHandle, and for the
- * USB servo board behind them. Every file in the folder named by HID_DEVICES is one HID device: its
- * path is the device path, its name holds "vid_XXXX&pid_YYYY" (hex) as Windows' HID paths do.
- * HidD_SetFeature appends the report's bytes to the file as one line of decimals ("0 170 10").
+/* Stand-in for Windows' hid.dll, setupapi.dll, kernel32's CreateFile/CloseHandle and user32's
+ * DestroyIcon, and for the USB servo board behind them. Every file in the folder named by
+ * HID_DEVICES is one HID device: its path is the device path, its name holds "vid_XXXX&pid_YYYY"
+ * (hex) as Windows' HID paths do.
+ * HidD_SetFeature appends the report's bytes to the file as one line of decimals ("0 170 10");
+ * a device whose file is gone (unplugged) takes no report.
  * The devices have no string descriptors. Built and loaded by stubs/run. */
 #include <dirent.h>
+#include <dlfcn.h>
 #include <stddef.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -93,7 +96,7 @@ int HidD_GetAttributes(const char *handle, HIDD_ATTRIBUTES *attributes) {
 }
 
 int HidD_SetFeature(const char *handle, const unsigned char *report, uint32_t length) {
-    FILE *device = fopen(handle, "a");
+    FILE *device = is_file(handle) ? fopen(handle, "a") : NULL;
     if (!device) return 0;
     for (uint32_t i = 0; i < length; i++) fprintf(device, i ? " %u" : "%u", report[i]);
     fputc('\n', device);
@@ -103,3 +106,9 @@ int HidD_SetFeature(const char *handle, const unsigned char *report, uint32_t le
 int HidD_GetManufacturerString(void *handle, void *buffer, uint32_t length) { return 0; }
 int HidD_GetProductString(void *handle, void *buffer, uint32_t length) { return 0; }
 int HidD_GetSerialNumberString(void *handle, void *buffer, uint32_t length) { return 0; }
+
+/* Under Mono an icon handle from Bitmap.GetHicon is an image of libgdiplus, which Mono has loaded. */
+int DestroyIcon(void *icon) {
+    int (*dispose)(void *) = (int (*)(void *))dlsym(dlopen("libgdiplus.so.0", RTLD_LAZY), "GdipDisposeImage");
+    return dispose && dispose(icon) == 0;
+}

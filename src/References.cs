@@ -1,14 +1,10 @@
 using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
-using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.IO.USB;
-using System.Resources;
 using System.Runtime.InteropServices;
-using System.Runtime.InteropServices.ComTypes;
-using System.Runtime.Versioning;
 using System.Windows.Forms;
 namespace Audioslave.Properties {
     [DebuggerNonUserCode()]

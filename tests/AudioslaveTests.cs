@@ -10,14 +10,14 @@ using Xunit;
 namespace Audioslave.Tests {
     // Drives the tray form as Program builds it, the CoreAudioApi stand-in's default device,
     // and a device file of the HID stand-in (run under stubs/run).
-    public class JobTests : IDisposable {
+    public class AudioslaveTests : IDisposable {
         private readonly string device = Path.GetTempFileName();
 
         private readonly CoreAudioApi.MMDevice audio = new CoreAudioApi.MMDeviceEnumerator().GetDefaultAudioEndpoint(CoreAudioApi.EDataFlow.eRender, CoreAudioApi.ERole.eMultimedia);
 
         private dummy form;
 
-        public JobTests() {
+        public AudioslaveTests() {
             Properties.Settings.Default.usbDevice = this.device;
         }
 
